@@ -27,9 +27,9 @@ namespace GameStats
 			xlmDoc.XmlResolver = null; // не разрешать внешние сущности
 			// Falls back to English when the language asset is missing; if that is missing too,
 			// LoadXml gets a null reference.
-			TextAsset xmlFile = (TextAsset)Resources.Load("Localization/"+DetectLanguage()+".xml"); // содержимое
+			TextAsset xmlFile = (TextAsset)Resources.Load("Localization/"+DetectLanguage()); // содержимое
 			if (!xmlFile) // если содержимое оказалось пустым
-				xmlFile = (TextAsset)Resources.Load("Localization/English.xml"); // загрузить английский
+				xmlFile = (TextAsset)Resources.Load("Localization/English"); // загрузить английский
 			xlmDoc.LoadXml(xmlFile.text); // загрузить содержимое в виде xml-документа
 			
 			// Only second-level nodes are read, so phrase and menu must be direct children of the
