@@ -48,19 +48,29 @@ public static class Program
 	/// </summary>
 	public static void Tap(string name)
 	{
+		if (!Press(name))
+			return;
+		Player.MouseUp();
+		Player.Frame();
+	}
+
+	/// <summary>
+	/// A press held on the centre of the active object of that name for one frame.
+	/// </summary>
+	public static bool Press(string name)
+	{
 		GameObject target = GameObject.Find(name);
 		if (target == null)
 		{
 			Console.WriteLine("no " + name + " on screen");
-			return;
+			return false;
 		}
 		Camera camera = Camera.main;
 		float pixels = Screen.height / (2 * camera.orthographicSize);
 		Vector3 offset = target.transform.position - camera.transform.position;
 		Player.MouseDown(new Vector3(Screen.width / 2f + offset.x * pixels, Screen.height / 2f + offset.y * pixels, 0));
 		Player.Frame();
-		Player.MouseUp();
-		Player.Frame();
+		return true;
 	}
 
 	public static void Escape()

@@ -64,7 +64,7 @@ public class MenuTests : Play
 		Stats.scores = 57;
 		Load("ChooseTheGame");
 		Tap(mode);
-		Assert.True(Shown(mode + "/Yes") || Shown("Yes"));
+		Assert.True(Shown("Yes"));
 		Assert.Equal(0, Time.timeScale);
 		Tap("No");
 		Assert.False(Shown("Yes"));
