@@ -134,7 +134,10 @@ namespace UnityEngine
 
 		public static void LoadLevel(int index)
 		{
-			Player.pendingLevel = index;
+			if (index < 0 || index >= Player.scenes.Count)
+				Debug.Log("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
+			else
+				Player.pendingLevel = index;
 		}
 
 		public static void Quit()
