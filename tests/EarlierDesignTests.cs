@@ -156,17 +156,18 @@ public class EarlierDesignTests : Play
 	}
 
 	[Theory]
-	[InlineData(0, 200, 1)]
-	[InlineData(2, 600, 3)]
-	[InlineData(1, 200, 1)]
-	[InlineData(4, 800, 4)]
-	public void GeneratorFadesOutToTheNextLevelAtItsScore(int level, int scores, int next)
+	[InlineData(0, 200, 1, 1.3f)]
+	[InlineData(2, 600, 3, 1.65f)]
+	[InlineData(1, 200, 1, 1)]
+	[InlineData(4, 800, 4, 1)]
+	public void GeneratorSpeedsUpAndFadesOutToTheNextLevelAtItsScore(int level, int scores, int next, float speed)
 	{
 		Stats.scores = scores;
 		Application.LoadLevel(level);
 		Wait(0.1f);
 		Assert.Equal(next, Application.loadedLevel);
 		Assert.Equal(level != next, Played("Win"));
+		Assert.Equal(speed, Time.timeScale);
 	}
 
 	[Fact]

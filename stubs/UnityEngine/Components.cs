@@ -1,4 +1,5 @@
-// Part of the Unity engine stand-in: components, assets and coroutine yields.
+// A stand-in for the Unity engine, not Unity itself (see Object.cs): its components, assets
+// and coroutine yields.
 using System;
 using System.Collections;
 using System.Collections.Generic;

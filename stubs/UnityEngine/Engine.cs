@@ -1,4 +1,5 @@
-// Part of the Unity engine stand-in: the static services, the device stand-ins and the values.
+// A stand-in for the Unity engine, not Unity itself (see Object.cs): its static services, the
+// device stand-ins and the values.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
