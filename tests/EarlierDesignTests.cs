@@ -89,13 +89,13 @@ public class EarlierDesignTests : Play
 	static List<string>[] Spawns(float seconds)
 	{
 		List<string>[] frames = new List<string>[(int)(seconds * 60)];
-		HashSet<GameObject> active = new HashSet<GameObject>();
+		HashSet<Animation> active = new HashSet<Animation>();
 		for (int i = 0; i < frames.Length; i++)
 		{
 			Player.Frame();
-			GameObject[] now = Player.Objects.Where(o => o.name.EndsWith("(Clone)") && o.activeSelf).ToArray();
-			frames[i] = now.Where(o => !active.Contains(o)).Select(o => (o.GetComponent<Animation>() ?? o.transform.GetChild(0).GetComponent<Animation>()).clip.name).ToList();
-			active = new HashSet<GameObject>(now);
+			Animation[] now = Items();
+			frames[i] = now.Where(a => !active.Contains(a)).Select(a => a.clip.name).ToList();
+			active = new HashSet<Animation>(now);
 		}
 		return frames;
 	}

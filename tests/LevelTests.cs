@@ -30,8 +30,7 @@ public class LevelTests : Play
 
 	static Animation Falling()
 	{
-		GameObject item = Player.Objects.Single(o => o.name.EndsWith("(Clone)") && o.activeSelf);
-		return item.GetComponent<Animation>() ?? item.transform.GetChild(0).GetComponent<Animation>();
+		return Items().Single();
 	}
 
 	/// <summary>

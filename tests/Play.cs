@@ -78,6 +78,15 @@ public abstract class Play : IDisposable
 		return GameObject.Find("Sounds").transform.FindChild(sound).audio.isPlaying;
 	}
 
+	/// <summary>
+	/// The active spawned items, each with the Animation that moves it: its own, or child 0's
+	/// for the "Anti" items.
+	/// </summary>
+	protected static Animation[] Items()
+	{
+		return Player.Objects.Where(o => o.name.EndsWith("(Clone)") && o.activeSelf).Select(o => o.GetComponent<Animation>() ?? o.transform.GetChild(0).GetComponent<Animation>()).ToArray();
+	}
+
 	protected static GameObject[] Clones(string name)
 	{
 		return Player.Objects.Where(o => o.name == name + "(Clone)" && o.activeSelf).ToArray();
