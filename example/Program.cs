@@ -14,6 +14,7 @@ public static class Program
 		string line;
 		while (!Player.HasQuit && (line = Console.ReadLine()) != null)
 			Run(line.Trim());
+		PlayerPrefs.Save();
 	}
 
 	public static void Run(string command)

@@ -190,7 +190,7 @@ public static class Scenes
 		Text("Phrase", phrases.transform);
 		Make("Light", Button("GameA", -8, 4.8f).transform, false);
 		Make("Light", Button("GameB", -6.5f, 4.8f).transform, false);
-		Text("Scores");
+		Text("Scores").text = (Application.loadedLevel * 200).ToString();
 		float[,] controls = { { -8, -4.5f }, { -8, -3 }, { 8, -3 }, { 8, -4.5f } };
 		for (int i = 0; i < 4; i++)
 		{
@@ -205,7 +205,7 @@ public static class Scenes
 		GameObject fouls = Make("Fouls");
 		fouls.AddComponent<Fouls>();
 		for (int i = 1; i <= 3; i++)
-			Make("Foul" + i, fouls.transform);
+			Make("Foul" + i, fouls.transform, false);
 		GameObject wolfsPhrases = Make("WolfsPharses");
 		wolfsPhrases.AddComponent<WolfsPharses>().phrasesAsset = Resources.Load("WolfsPhrases") as TextAsset;
 		Text("WolfsBalloon", wolfsPhrases.transform);

@@ -13,6 +13,8 @@ public class ClueBonusEgg : MonoBehaviour {
 
 	Animation anim;
 
+	bool slowed;
+
 	public float stunTime = 2f;
 	public float destroyDelay = 0.3f;
 
@@ -71,17 +73,19 @@ public class ClueBonusEgg : MonoBehaviour {
 
 	void TimeScaleDown(){
 
-		// Slows only above 1, yet TimeScaleUp always adds 0.55 back, so the pair is balanced only
-		// when this branch ran.
-		if (Time.timeScale > 1){
+		// Slows only above 1; TimeScaleUp gives back only what was taken here.
+		slowed = Time.timeScale > 1;
+		if (slowed){
 			Time.timeScale -= 0.55f; // прибавить замедление
 			GameStats.Stats.gameSpeed -= 0.55f;
 		}
 	}
 	
 	void TimeScaleUp(){
-		Time.timeScale += 0.55f;
-		GameStats.Stats.gameSpeed += 0.55f;
+		if (slowed){
+			Time.timeScale += 0.55f;
+			GameStats.Stats.gameSpeed += 0.55f;
+		}
 	}
 
 

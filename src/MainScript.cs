@@ -653,8 +653,9 @@ public class MainScript : MonoBehaviour
         s += "(Clone)";
 
         // Makes the second copy search past the one already used, so both can start from different
-        // pool slots.
+        // pool slots, and take another chute than the first.
         int u_ = 0;
+        int r_ = -1;
 
         for (int j = 0; j < count; j++)
         {
@@ -676,6 +677,12 @@ public class MainScript : MonoBehaviour
                             }
                         }
 
+                        while (r == r_)
+                        {
+                            r = Random.Range(0, 4);
+                        }
+
+                        r_ = r;
                         eggsAnims[i].clip = clips[r];
                         // If every clone of this kind is in use, no item is spawned this time.
                         eggsOnScene[i].SetActive(true);

@@ -65,8 +65,8 @@ public class WolfsPharses : MonoBehaviour
 
 	private IEnumerator ShowPhrase(int scores)
 	{
-		// Scores without a phrase, or negative ones, show nothing.
-		if (scores >= 0 && phrases[scores] != null)
+		// Scores without a phrase, negative ones or ones past the array, show nothing.
+		if (scores >= 0 && scores < phrases.Length && phrases[scores] != null)
 		{
 			balloon.text = phrases[scores];
 			transform.localScale = Vector3.one;

@@ -192,23 +192,25 @@ public class EarlierDesignTests : Play
 		Assert.InRange(Player.Objects.Count(o => o.name == "HealthEgg(Clone)"), 1, 12);
 	}
 
-	[Fact]
-	public void CaughtClueEggSlowsTheGameForAWhileThenReturns()
+	[Theory]
+	[InlineData(1.5f, 0.95f, 6.8f)]
+	[InlineData(1, 1, 2.5f)]
+	public void CaughtClueEggSlowsTheGameForAWhileThenReturns(float speed, float slowed, float stay)
 	{
 		items = new[] { "ClueEgg" };
 		Load("level_1");
-		Time.timeScale = Stats.gameSpeed = 1.5f;
+		Time.timeScale = Stats.gameSpeed = speed;
 		GameObject egg = Spawned("ClueEgg");
 		Wait(1);
 		Assert.True(Played("Glue") && egg.transform.GetChild(2).gameObject.activeSelf && !egg.transform.GetChild(0).gameObject.activeSelf);
-		Assert.Equal(0.95f, Time.timeScale, 3);
+		Assert.Equal(slowed, Time.timeScale, 3);
 		GameObject.Find("Basket").transform.position = new Vector3(0, -20, 0);
-		Wait(6.8f);
+		Wait(stay);
 		Assert.True(egg.activeSelf);
-		Assert.Equal(0.95f, Stats.gameSpeed, 3);
-		Wait(0.5f);
+		Assert.Equal(slowed, Stats.gameSpeed, 3);
+		Wait(1);
 		Assert.False(egg.activeSelf);
-		Assert.Equal(1.5f, Time.timeScale, 3);
+		Assert.Equal(speed, Time.timeScale, 3);
 	}
 
 	[Fact]

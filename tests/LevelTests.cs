@@ -84,7 +84,7 @@ public class LevelTests : Play
 	[Theory]
 	[InlineData(true, 1)]
 	[InlineData(false, 3)]
-	public void InModeAAnEggNeverTakesTheChuteOfTheFouls(bool modeA, int fouls)
+	public void InModeAAnEggNeverTakesTheChuteOfTheFoulsAndBombsComingTogetherTakeTwo(bool modeA, int fouls)
 	{
 		Begin(7, fouls, kind: 0, modeA: modeA);
 		for (int i = 0; i < 24; i++)
@@ -92,6 +92,15 @@ public class LevelTests : Play
 		string[] chutes = Clones("Egg").Select(e => e.GetComponent<Animation>().clip.name).ToArray();
 		Assert.Equal(25, chutes.Length);
 		Assert.Equal(modeA, !chutes.Contains(Poses[fouls]));
+		main.eggsCount = new[] { 0, 0, 0, 20, 0 };
+		Random.seed = 2;
+		for (int i = 0; i < 10; i++)
+		{
+			Animation[] before = Items();
+			main.SendMessage("PutEgg");
+			string[] put = Items().Except(before).Select(a => a.clip.name).ToArray();
+			Assert.Equal(put.Length, put.Distinct().Count());
+		}
 	}
 
 	[Theory]
@@ -174,6 +183,7 @@ public class LevelTests : Play
 		Assert.True(Shown("PauseScreen"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("Movie: Clip.mp4", output.ToString());
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Theory]
@@ -281,7 +291,10 @@ public class LevelTests : Play
 	[Fact]
 	public void FoulMarkersBlinkOutAndComeBack()
 	{
-		Begin();
+		Begin(fouls: 1);
+		Assert.True(Shown("Foul1") && Shown("Foul2") && !Shown("Foul3"));
+		Stats.fouls = 0;
+		Player.Frame();
 		Assert.True(Shown("Foul1") && Shown("Foul2") && Shown("Foul3"));
 		Stats.fouls = 1;
 		Wait(0.7f);

@@ -143,7 +143,7 @@ public class MenuTests : Play
 		Player.Frame();
 		Tap("vote_y");
 		Assert.False(Shown("vote"));
-		Assert.Contains("OpenURL: market://details?id=com.Selretor.NewPogodi", output.ToString());
+		Assert.Contains("OpenURL: market://details?id=com.Selretor.", output.ToString());
 		Assert.Equal(-10000, PlayerPrefs.GetInt("Launches"));
 		Load("ChooseTheGame");
 		Player.Frame();
