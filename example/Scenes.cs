@@ -1,6 +1,6 @@
 // The player's part: Unity builds each scene from a scene file, which is not part of the project;
 // here each scene of the build list is built in code, with only the objects, names, child order
-// and public fields that the scripts use (../shared/scenes.md). Art is left out.
+// and public fields that the scripts use. Art is left out.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -76,8 +76,7 @@ public static class Scenes
 		GameObject quit = Make("Quit");
 		quit.AddComponent<Quit>().dialogGround = Make("DialogGround", null, false);
 		Make("QuitText", quit.transform, false);
-		Button("Yes", -1, 0, quit.transform, false).AddComponent<Yes>();
-		Button("No", 1, 0, quit.transform, false).AddComponent<No>();
+		Dialog(quit.transform);
 	}
 
 	static void Menu()

@@ -1,6 +1,6 @@
 // A stand-in for the Unity engine, not Unity itself: the plain members that the scripts in src/
 // call, with the behaviour they rely on, and the player loop (Player.cs) that example/ and tests/
-// drive. See ../shared/engine.md.
+// drive.
 using System;
 using System.Collections;
 using System.Collections.Generic;
