@@ -15,6 +15,7 @@ public class Generator : MonoBehaviour
 				private int rabbitScores = -1;		// Очки на момент устанвки зайки
 				private SpriteRenderer rect;
 				private float delta;
+				private bool isWinPlayed;	// Win plays once per fade-out
 
 				/// <summary>
 				/// Pool of returned eggs; null slots are free, and KillEgg drops an egg when all
@@ -293,8 +294,8 @@ public class Generator : MonoBehaviour
 				for (int i = 0; i < deadEggs.Length; i++) {
 					if (deadEggs [i]){
 						if (deadEggs[i].name == eggs[rndObject].name+"(Clone)"){
-							deadEggs[i].SetActive(true);
 							deadEggs[i].GetComponent<Animation>().clip = clips[rndColor]; // запись анимации
+							deadEggs[i].SetActive(true);
 							deadEggs[i].SendMessage("Start");
 							deadEggs[i] = null;
 							f = true;
@@ -356,11 +357,9 @@ public class Generator : MonoBehaviour
 				for (int j = 0; j < deadEggs.Length; j++) {
 					if (deadEggs[j]){
 						if (deadEggs[j].name == eggs[randObject].name+"(Clone)"){
-						deadEggs[j].SetActive(true);
-						// Start is sent before the new clip is set here, unlike the other reuse
-						// paths.
-						deadEggs[j].transform.GetChild(0).SendMessage("Start");
 					    deadEggs[j].transform.GetChild(0).animation.clip = clips[rndColor];
+						deadEggs[j].SetActive(true);
+						deadEggs[j].transform.GetChild(0).SendMessage("Start");
 						deadEggs[j] = null;
 						f = true;
 						break;
@@ -434,7 +433,9 @@ public class Generator : MonoBehaviour
 		if (delta > 0)
 			return;
 
-		SoundPlayer.PlaySound ("Win");
+		if (!isWinPlayed)
+			SoundPlayer.PlaySound ("Win");
+		isWinPlayed = true;
 		
 		rect.enabled = true;	// включить отображение (стать видимым)
 

@@ -23,6 +23,7 @@ public class GeneratorTest : MonoBehaviour {
 
 	SpriteRenderer rect;
 	float delta;
+	bool isWinPlayed; // Win plays once per fade-out
 
 	#endregion
 
@@ -253,8 +254,8 @@ public class GeneratorTest : MonoBehaviour {
 					for (int j = 0;j<deadEggs.Length;j++){
 						
 						if (deadEggs[j]!=null && deadEggs[j].name == eggs[randObject].name+"(Clone)") {
-							deadEggs[j].SetActive (true);
 							deadEggs[j].GetComponent<Animation>().clip = clips[randClip]; 
+							deadEggs[j].SetActive (true);
 
 							deadEggs[j].SendMessage ("Start");
 							deadEggs[j] = null;
@@ -291,10 +292,10 @@ public class GeneratorTest : MonoBehaviour {
 					for (int j = 0;j<deadEggs.Length;j++){
 						
 						if (deadEggs[j]!=null && deadEggs[j].name == eggs[randObject].name+"(Clone)") {
+							deadEggs[j].transform.GetChild(0).animation.clip = clips[randClip]; 
 							deadEggs[j].SetActive (true);
 							   
 							deadEggs[j].transform.GetChild(0).SendMessage ("Start");
-							deadEggs[j].transform.GetChild(0).animation.clip = clips[randClip]; 
 							deadEggs[j] = null;
 							isFind = true;
 							break;
@@ -355,7 +356,9 @@ public class GeneratorTest : MonoBehaviour {
 		if (delta > 0)
 			return;
 		
-		GameStats.SoundPlayer.PlaySound ("Win");
+		if (!isWinPlayed)
+			GameStats.SoundPlayer.PlaySound ("Win");
+		isWinPlayed = true;
 		rect.enabled = true;
 		delta = -Time.unscaledDeltaTime  * 2.5f;
 		Color c = rect.color;

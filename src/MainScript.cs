@@ -50,6 +50,12 @@ public class MainScript : MonoBehaviour
     /// zero.
     /// </summary>
     int glueLayers;
+
+    /// <summary>
+    /// Glue slowdowns that a score step has already undone by setting the speed; SpeedUp gives
+    /// nothing back for these.
+    /// </summary>
+    int undoneGlueLayers;
     
     void Start()
     {
@@ -180,6 +186,7 @@ public class MainScript : MonoBehaviour
                 delay = 2.5f;
                 Time.timeScale = 1f;
                 gameSpeed = 1f;
+                undoneGlueLayers = glueLayers;
             }
 
             else if (GameStats.Stats.scores == 120)
@@ -199,6 +206,7 @@ public class MainScript : MonoBehaviour
             {
                 delay = 3f;
                 gameSpeed = 1.3f;
+                undoneGlueLayers = glueLayers;
                 // The level check stops a reload loop, because this branch fires again on every
                 // frame of the new level while the score is still 200.
                 if (Application.loadedLevelName != "level_2")
@@ -230,6 +238,7 @@ public class MainScript : MonoBehaviour
                 // the smaller delay.
                 Time.timeScale = 1.4f;
                 gameSpeed = 1.4f;
+                undoneGlueLayers = glueLayers;
             }
 
             else if (GameStats.Stats.scores == 305)
@@ -266,6 +275,7 @@ public class MainScript : MonoBehaviour
             {
                 delay = 4f;
                 gameSpeed = 1.6f;
+                undoneGlueLayers = glueLayers;
                 if (Application.loadedLevelName != "level_3")
                 {
                     PlayerPrefs.SetInt("Scores", GameStats.Stats.scores);
@@ -311,6 +321,7 @@ public class MainScript : MonoBehaviour
             {
                 delay = 5f;
                 gameSpeed = 1.65f;
+                undoneGlueLayers = glueLayers;
                 if (Application.loadedLevelName != "level_4")
                 {
                     PlayerPrefs.SetInt("Scores", GameStats.Stats.scores);
@@ -339,6 +350,7 @@ public class MainScript : MonoBehaviour
                 delay = 4f;
                 Time.timeScale = 1.65f;
                 gameSpeed = 1.65f;
+                undoneGlueLayers = glueLayers;
             }
             else if (GameStats.Stats.scores == 705)
             {
@@ -366,6 +378,7 @@ public class MainScript : MonoBehaviour
             {
                 delay = 2.5f;
                 gameSpeed = 1.8f;
+                undoneGlueLayers = glueLayers;
                 if (Application.loadedLevelName != "level_5")
                 {
                     PlayerPrefs.SetInt("Scores", GameStats.Stats.scores);
@@ -455,7 +468,8 @@ public class MainScript : MonoBehaviour
             }
         }
 
-        // Runs whether play is on or paused, so the Pause button can resume.
+        // Runs whether play is on or paused, so the Pause button can resume; it resumes only from
+        // the pause screen, not from the stop after a foul.
         if (!isDialogOpened && Input.GetMouseButtonDown(0))
         {
             Vector2 touchPos = new Vector2(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y);
@@ -478,7 +492,7 @@ public class MainScript : MonoBehaviour
                     Time.timeScale = 0f;
                 }
 
-                else if (tag == "Pause" && !isEggsFalling)
+                else if (tag == "Pause" && pause.activeSelf)
                 {
                     GameStats.SoundPlayer.PlaySound("Button");
                     pause.SetActive(false);
@@ -852,7 +866,14 @@ public class MainScript : MonoBehaviour
 
     void SpeedUp()
     {
-        gameSpeed += 0.5f;
+        if (undoneGlueLayers > 0)
+        {
+            undoneGlueLayers--;
+        }
+        else
+        {
+            gameSpeed += 0.5f;
+        }
 
         glueLayers--;
 

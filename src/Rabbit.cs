@@ -49,9 +49,9 @@ public class Rabbit : MonoBehaviour
 		}
 
 		// активация текста реплики и облака в начале уровня
-		if (!anim.isPlaying && rabbitsReplica.text == string.Empty && time > -1f)
+		if (!anim.isPlaying && rabbitsReplica.text == string.Empty && time > -1f && scores != -1)
 		{
-			// The score must be a valid index into Localization.phrases.
+			// Any other score must be a key of Localization.phrases.
 			rabbitsReplica.text = GameStats.Localization.phrases[scores];
 			GameStats.SoundPlayer.PlaySound("RabbitSpeak");
 			rabbitsBaloon.localScale = Vector3.one;

@@ -265,6 +265,11 @@ public class EarlierDesignTests : Play
 		Animation rabbit = Get<Animation>("Rabbit");
 		Assert.True(rabbit.isPlaying);
 		Assert.Equal("Rabbit2", rabbit.clip.name);
+		Stats.scores = -1;
+		Load("level_1");
+		Wait(1.5f);
+		Assert.Equal(string.Empty, Text("RabbitsPhrase"));
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]

@@ -112,8 +112,9 @@ public class LevelTests : Play
 		Catch();
 		Assert.True(Played(sound) && Shown(wolf));
 		Assert.Equal(1, Stats.fouls);
+		Tap("Pause");
 		Tap("LU");
-		Assert.False(Shown("Wolf_LU"));
+		Assert.False(Shown("Wolf_LU") || Shown("PauseScreen"));
 		Wait(2);
 		Tap("LU");
 		Assert.True(Shown("Wolf_LU") && !Shown(wolf));
@@ -132,15 +133,22 @@ public class LevelTests : Play
 		Assert.Equal(0, Stats.fouls);
 	}
 
-	[Fact]
-	public void CaughtGlueSlowsTheGameByHalfForTwelveSeconds()
+	[Theory]
+	[InlineData(0, 0.5f)]
+	[InlineData(100, 1)]
+	public void CaughtGlueSlowsTheGameByHalfForTwelveSeconds(int step, float speed)
 	{
 		Begin(kind: 2);
 		Catch();
 		main.eggsCount = new[] { 0, 20, 0, 0, 0 };
 		Assert.True(Played("Glue") && Shown("GlueLayer"));
 		Assert.Equal(0.5f, Time.timeScale);
-		Wait(23);
+		// A score step sets the speed over the glue, which then gives nothing back.
+		Stats.scores = step;
+		Player.Frame();
+		Stats.scores++;
+		Assert.Equal(speed, Time.timeScale);
+		Wait(12 / speed - 1);
 		Assert.True(Shown("GlueLayer"));
 		Wait(1.2f);
 		Assert.False(Shown("GlueLayer"));
