@@ -23,18 +23,18 @@ namespace GameStats
 			// throw.
 			phrases = new Dictionary<int, string>(); //  очк — фраза
 			menu = new Dictionary<string, string>(); //  name — текст
-			XmlDocument xlmDoc = new XmlDocument(); // файл
-			xlmDoc.XmlResolver = null; // не разрешать внешние сущности
+			XmlDocument xmlDoc = new XmlDocument(); // файл
+			xmlDoc.XmlResolver = null; // не разрешать внешние сущности
 			// Falls back to English when the language asset is missing; if that is missing too,
 			// LoadXml gets a null reference.
 			TextAsset xmlFile = (TextAsset)Resources.Load("Localization/"+DetectLanguage()); // содержимое
 			if (!xmlFile) // если содержимое оказалось пустым
 				xmlFile = (TextAsset)Resources.Load("Localization/English"); // загрузить английский
-			xlmDoc.LoadXml(xmlFile.text); // загрузить содержимое в виде xml-документа
+			xmlDoc.LoadXml(xmlFile.text); // загрузить содержимое в виде xml-документа
 			
 			// Only second-level nodes are read, so phrase and menu must be direct children of the
 			// root element.
-			foreach (XmlNode root in xlmDoc) // map XML node struct in foreach cycle
+			foreach (XmlNode root in xmlDoc) // map XML node struct in foreach cycle
 			{
 				foreach (XmlNode o in root)
 				{
