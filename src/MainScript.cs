@@ -101,7 +101,7 @@ public class MainScript : MonoBehaviour
         eggsOnScene = new GameObject[eggs.Length * 25];
         eggsAnims = new Animation[eggs.Length * 25];
 
-        int k_ = 0;
+        int poolIndex = 0;
         
         for (int i = 0; i < eggs.Length; i++)
         {
@@ -111,22 +111,22 @@ public class MainScript : MonoBehaviour
 
             for (int j = 0; j < 25; j++)
             {
-                eggsOnScene[k_] = Instantiate(eggs[i]) as GameObject;
-                eggsOnScene[k_].transform.parent = transform;
+                eggsOnScene[poolIndex] = Instantiate(eggs[i]) as GameObject;
+                eggsOnScene[poolIndex].transform.parent = transform;
 
-                Animation a = eggsOnScene[k_].GetComponent<Animation>();
+                Animation a = eggsOnScene[poolIndex].GetComponent<Animation>();
 
                 if (a != null)
                 {
-                    eggsAnims[k_] = eggsOnScene[k_].GetComponent<Animation>();
+                    eggsAnims[poolIndex] = eggsOnScene[poolIndex].GetComponent<Animation>();
                 }
                 else
                 {
                     // Some prefabs keep their Animation on the first child instead of the root.
-                    eggsAnims[k_] = eggsOnScene[k_].transform.GetChild(0).GetComponent<Animation>();
+                    eggsAnims[poolIndex] = eggsOnScene[poolIndex].transform.GetChild(0).GetComponent<Animation>();
                 }
 
-                k_++;
+                poolIndex++;
             }
 
             eggs[i].SetActive(true);
@@ -441,25 +441,24 @@ public class MainScript : MonoBehaviour
 
                 if (hit.collider)
                 {
-                    // Despite the variable's name, buttons are matched by object name, not by tag.
-                    string tag = hit.transform.name;
+                    string buttonName = hit.transform.name;
                     
-                    if (tag == "LD")
+                    if (buttonName == "LD")
                     {
                         GameStats.SoundPlayer.PlaySound("Button");
                         SetWolf(0);
                     }
-                    else if (tag == "LU")
+                    else if (buttonName == "LU")
                     {
                         GameStats.SoundPlayer.PlaySound("Button");
                         SetWolf(1);
                     }
-                    else if (tag == "RU")
+                    else if (buttonName == "RU")
                     {
                         GameStats.SoundPlayer.PlaySound("Button");
                         SetWolf(2);
                     }
-                    else if (tag == "RD")
+                    else if (buttonName == "RD")
                     {
                         GameStats.SoundPlayer.PlaySound("Button");
                         SetWolf(3);
@@ -478,9 +477,9 @@ public class MainScript : MonoBehaviour
 
             if (hit.collider)
             {
-                string tag = hit.transform.name;
+                string buttonName = hit.transform.name;
 
-                if (tag == "Pause" && isEggsFalling)
+                if (buttonName == "Pause" && isEggsFalling)
                 {
                     PlayerPrefs.SetInt("Scores", GameStats.Stats.scores);
                     PlayerPrefs.SetInt("Fouls", GameStats.Stats.fouls);
@@ -492,26 +491,26 @@ public class MainScript : MonoBehaviour
                     Time.timeScale = 0f;
                 }
 
-                else if (tag == "Pause" && pause.activeSelf)
+                else if (buttonName == "Pause" && pause.activeSelf)
                 {
                     GameStats.SoundPlayer.PlaySound("Button");
                     pause.SetActive(false);
                     isEggsFalling = true;
                 }
 
-                else if (tag == "GameA")
+                else if (buttonName == "GameA")
                 {
                     GameStats.SoundPlayer.PlaySound("Button");
                     StartCoroutine(ShowDialog("GameA"));
                 }
 
-                else if (tag == "GameB")
+                else if (buttonName == "GameB")
                 {
                     GameStats.SoundPlayer.PlaySound("Button");
                     StartCoroutine(ShowDialog("GameB"));
                 }
 
-                else if (tag == "Sound")
+                else if (buttonName == "Sound")
                 {
                 }
             }
@@ -624,13 +623,13 @@ public class MainScript : MonoBehaviour
     {
         // Weighted pick: with counts {5, 1}, k in 0..4 chooses index 0 and 5 chooses index 1.
         int k = Random.Range(0, totalCount);
-        int k_ = 0;
+        int weightSum = 0;
 
         for (int i = 0; i < eggsCount.Length; i++)
         {
-            k_ += eggsCount[i];
+            weightSum += eggsCount[i];
 
-            if (k < k_)
+            if (k < weightSum)
             {
                 k = i;
                 break;
@@ -668,12 +667,12 @@ public class MainScript : MonoBehaviour
 
         // Makes the second copy search past the one already used, so both can start from different
         // pool slots, and take another chute than the first.
-        int u_ = 0;
-        int r_ = -1;
+        int searchFrom = 0;
+        int lastChute = -1;
 
         for (int j = 0; j < count; j++)
         {
-            for (int i = u_; i < eggsOnScene.Length; i++)
+            for (int i = searchFrom; i < eggsOnScene.Length; i++)
             {
                 if (!eggsOnScene[i].activeSelf)
                 {
@@ -691,16 +690,16 @@ public class MainScript : MonoBehaviour
                             }
                         }
 
-                        while (r == r_)
+                        while (r == lastChute)
                         {
                             r = Random.Range(0, 4);
                         }
 
-                        r_ = r;
+                        lastChute = r;
                         eggsAnims[i].clip = clips[r];
                         // If every clone of this kind is in use, no item is spawned this time.
                         eggsOnScene[i].SetActive(true);
-                        u_ = i + 1;
+                        searchFrom = i + 1;
                         break;
                     }
                 }
