@@ -3,7 +3,7 @@ using UnityEngine;
 public class Pause : MonoBehaviour
 {
 	private float gameSpeed;
-	private float gameSpeed2;
+	private float quitDialogSpeed;
 	public Material device;
 	public Texture ruTexture, enTexture;
 	GameObject music;
@@ -89,7 +89,7 @@ public class Pause : MonoBehaviour
 			transform.GetChild(1).gameObject.SetActive(true);
 		}
 		// Escape opens the quit dialog only while running and with no other dialog open. Its speed
-		// goes in gameSpeed2, apart from the pause speed.
+		// goes in quitDialogSpeed, apart from the pause speed.
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			if( (Time.timeScale > 0)&&(!transform.parent.GetChild(0).gameObject.activeSelf) )
@@ -99,7 +99,7 @@ public class Pause : MonoBehaviour
 				transform.GetChild(6).gameObject.SetActive(true);
 				transform.parent.GetChild(0).gameObject.SetActive(true);
 				GameObject.Find("adv").transform.localScale = Vector3.one;
-				gameSpeed2 = GameStats.Stats.gameSpeed;
+				quitDialogSpeed = GameStats.Stats.gameSpeed;
 				Time.timeScale = 0;
 				GameStats.Stats.gameSpeed = 0f;
 			}
@@ -118,8 +118,8 @@ public class Pause : MonoBehaviour
 		transform.GetChild(6).gameObject.SetActive(false);
 		transform.parent.GetChild(0).gameObject.SetActive(false);
 		GameObject.Find("adv").transform.localScale = Vector3.zero;
-		Time.timeScale = gameSpeed2;
-		GameStats.Stats.gameSpeed = gameSpeed2;
+		Time.timeScale = quitDialogSpeed;
+		GameStats.Stats.gameSpeed = quitDialogSpeed;
 		// With speed restored above 0, this simulated tap pauses the game again, so closing the
 		// quit dialog leaves play paused.
 		OnMouseDown();
