@@ -9,11 +9,11 @@ public class HealthBonusEgg : MonoBehaviour {
 	Transform brokenEgg;
 	Transform egg;
 	Animation anim;
-	bool f; // flag: broken state already handled
+	bool isFouled; // broken state already handled
 	
 	// Use this for initialization
 	void Start () {
-		f = false;
+		isFouled = false;
 		transform.GetChild (0).gameObject.SetActive (true);
 		transform.GetChild (1).gameObject.SetActive (false);
 		anim = GetComponent<Animation> ();
@@ -24,13 +24,13 @@ public class HealthBonusEgg : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// f keeps the fall sound and the KillMe invoke to one per Start.
-		if (!anim.isPlaying && !f) {
+		// isFouled keeps the fall sound and the KillMe invoke to one per Start.
+		if (!anim.isPlaying && !isFouled) {
 			SoundPlayer.PlaySound ("Fall");
 			egg.gameObject.SetActive (false);
 			brokenEgg.gameObject.SetActive (true);
 			Invoke ("KillMe", 1.0f);
-			f = true;
+			isFouled = true;
 		}
 	}
 

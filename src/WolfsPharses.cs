@@ -25,27 +25,27 @@ public class WolfsPharses : MonoBehaviour
 		phrases = new string[1000];
 		for (int i = 0; i < str.Length; i++)
 		{
-			string subStr = string.Empty;
+			string numberText = string.Empty;
 			// The parser assumes well-formed input: every number and text must end with "&&",
 			// otherwise indexing runs past the end of the string.
 			while (str[i] != '&')
 			{
-				subStr += str[i];
+				numberText += str[i];
 				i++;
 			}
 			// Skips both ampersands after the number; the closing pair is skipped by the i++ below
 			// together with the loop's own increment.
 			i += 2;
 
-			string subStr2 = string.Empty;
+			string phraseText = string.Empty;
 			while (str[i] != '&')
 			{
-				subStr2 += str[i];
+				phraseText += str[i];
 				i++;
 			}
 			i++;
 
-			phrases[System.Convert.ToInt32(subStr)] = subStr2;
+			phrases[System.Convert.ToInt32(numberText)] = phraseText;
 		}
 
 		balloon = transform.GetChild(0).GetComponent<TextMesh>();
